@@ -49,8 +49,7 @@ public class PlayerScript : MonoBehaviour
                 transform.localScale = normal;
                 // Raises by half the 0.9 height lost, undoing Duck's drop so the player does not
                 // sink into the platform.
-                Vector3 temp = new Vector3(transform.position.x, transform.position.y + 0.45f, transform.position.z);
-                transform.position = temp;
+                transform.position = new Vector3(transform.position.x, transform.position.y + 0.45f, transform.position.z);
             }
         }
         
@@ -83,8 +82,7 @@ public class PlayerScript : MonoBehaviour
     void Duck()
     {
             transform.localScale = duck;
-            Vector3 temp = new Vector3(transform.position.x, transform.position.y - 0.45f, transform.position.z);
-            transform.position = temp;
+            transform.position = new Vector3(transform.position.x, transform.position.y - 0.45f, transform.position.z);
             ducking = true;
     }
 
